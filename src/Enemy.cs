@@ -13,8 +13,7 @@ public class Enemy : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // Every new enemy resets the shared speed to 5 in its Start, undoing earlier speed-ups.
-        speed = 5;
+        
     }
 
     // Update is called once per frame

@@ -31,6 +31,7 @@ public class Player : MonoBehaviour
     {
         Score = 0; //sets score a 0
         dead = false; //shows the player is alive
+        Enemy.speed = 5; //enemies start each run at 5
         rb2d = GetComponent<Rigidbody2D>(); //sets the rb2d reference
 
     }
