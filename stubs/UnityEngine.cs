@@ -209,7 +209,7 @@ namespace UnityEngine
             {
                 objects.Clear();
                 doomed.Clear();
-                SceneManager.active.name = SceneManager.next;
+                SceneManager.active = new Scene { name = SceneManager.next };
                 SceneManager.next = null;
                 scenes[SceneManager.active.name]();
             }
