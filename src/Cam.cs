@@ -26,7 +26,10 @@ public class Cam : MonoBehaviour
     {
 
         //move camera every frame
-        transform.position = player.transform.position + offset;
+        if (player != null)
+        {
+            transform.position = player.transform.position + offset;
+        }
 
     }
 

@@ -47,6 +47,10 @@ public class SpawnStairs : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        if (player == null) //destroyed when it dies
+        {
+            return;
+        }
         // Each frame at most one stair spawns, staying one step above the player's current reach.
         if (player.position.y >= y - 1)//when the player reaches the stair
         {

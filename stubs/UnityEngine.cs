@@ -95,12 +95,17 @@ namespace UnityEngine
             if (t == 0)
             {
                 Host.objects.Remove((GameObject)obj); //at once
+                ((GameObject)obj).destroyed = true;
             }
             else
             {
                 Host.doomed.Add(((GameObject)obj, Host.time + t));
             }
         }
+        // As in Unity, a destroyed object and its parts equal null.
+        public static bool operator ==(Object a, Object b) { return Equals(Live(a), Live(b)); }
+        public static bool operator !=(Object a, Object b) { return !(a == b); }
+        static Object Live(Object o) { return ((o as Component)?.gameObject ?? o as GameObject)?.destroyed == true ? null : o; }
         public static T FindObjectOfType<T>() { return Host.objects.SelectMany(o => o.components).OfType<T>().FirstOrDefault(); }
     }
 
@@ -109,6 +114,7 @@ namespace UnityEngine
         public string name;
         public string tag = "Untagged";
         public bool activeSelf = true;
+        internal bool destroyed;
         public List<Component> components = new List<Component>();
         public GameObject(string name = "")
         {
@@ -143,7 +149,8 @@ namespace UnityEngine
 
     public class Transform : Component
     {
-        public Vector3 position;
+        Vector3 p;
+        public Vector3 position { get { return gameObject.destroyed ? throw new ObjectDisposedException(gameObject.name) : p; } set { p = value; } }
     }
 
     public class MonoBehaviour : Component
@@ -203,7 +210,7 @@ namespace UnityEngine
             Behaviours().ForEach(b => Send(b, "Update"));
             Behaviours().ForEach(b => Send(b, "LateUpdate"));
             time += Time.deltaTime;
-            doomed.Where(d => d.at <= time).ToList().ForEach(d => { objects.Remove(d.obj); doomed.Remove(d); });
+            doomed.Where(d => d.at <= time).ToList().ForEach(d => { Object.Destroy(d.obj); doomed.Remove(d); });
             Input.down.Clear();
             if (SceneManager.next != null) //a scene load takes effect at the end of the frame
             {

@@ -50,6 +50,7 @@ public class GameTests
         Assert.Null(player);
         Vector3 effect = Find("DeathEffect").transform.position;
         Assert.Equal((at.x, at.y), (effect.x, effect.y));
+        Host.Frame(); //the scene goes on without it
     }
 
     [Fact]
