@@ -25,7 +25,7 @@ public class Player : MonoBehaviour
     /// <summary>
     /// Score at the last speed-up; starts at 0, so the first step comes once Score passes 5.
     /// </summary>
-    float s; //used to speedup the player
+    float lastSpeedUp; //used to speedup the player
     // Start is called before the first frame update
     void Start()
     {
@@ -63,13 +63,13 @@ public class Player : MonoBehaviour
             Score = transform.position.y; 
         }
         textScore.text = Score.ToString("0"); //change text to score
-        // Example: s = 0, Score reaches 5.1, speed goes up by 1 and s becomes 5.1, so the next
-        // step needs Score above 10.1.
-        if (Score > s + 5) //speed the player up every 5 points
+        // Example: lastSpeedUp = 0, Score reaches 5.1, speed goes up by 1 and lastSpeedUp becomes 5.1,
+        // so the next step needs Score above 10.1.
+        if (Score > lastSpeedUp + 5) //speed the player up every 5 points
         {
             speed += 1; 
             Enemy.speed += 1; //speed up the enemy (charge)
-            s = Score; //set the score to Score
+            lastSpeedUp = Score; //set the score to Score
         }
     }
 

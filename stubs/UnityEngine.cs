@@ -249,7 +249,7 @@ namespace UnityEngine
 
         static void Send(MonoBehaviour b, string message, params object[] args)
         {
-            //the scripts' private methods are called by name, as Unity does
+            //private methods are called by name, as Unity does
             b.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(b, args);
         }
     }
